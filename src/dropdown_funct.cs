@@ -123,6 +123,9 @@ public class dropdown_funct : MonoBehaviour
         resetButton.interactable = true;
 
         sortedCode = new List<GameObject>();
+        mainFunction = new GameObject[1000];
+        oneFunction = new GameObject[1000];
+        twoFunction = new GameObject[1000];
 
         // Turns each block's x and y into a slot so that reading slots in order reads the line
         // left to right, row by row.
@@ -699,8 +702,8 @@ public class dropdown_funct : MonoBehaviour
     {
         Vector3 camPos = new Vector3(player.transform.position.x, player.transform.position.y, -10);
         playerCam.transform.position = camPos;
-        //If the reset button is disabled and the backspace button has been pressed, delete all code blocks, on space remove the most recent code block
-        if(!resetButton.enabled)
+        //If the reset button is not interactable yet and the backspace button has been pressed, delete all code blocks, on space remove the most recent code block
+        if(!resetButton.interactable)
         {
             if(Input.GetKeyDown(KeyCode.Backspace))
             {
