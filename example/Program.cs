@@ -102,7 +102,7 @@ public static class Program
     static string Shows(GameObject go) => go.activeSelf ? "shows" : "hidden";
 
     //What a player would see
-    public static string State()
+    static string State()
     {
         if(Host.quit)
         {

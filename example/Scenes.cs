@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-    public static readonly string[] blockNames = { "MoveUp_Func", "MoveDown_Func", "MoveLeft_Func", "MoveRight_Func", "AttackUp_Func", "AttackDown_Func", "AttackLeft_Func", "AttackRight_Func", "Repeat_1", "Repeat_2", "Repeat_3", "Repeat_4", "Func_1", "Func_2" };
+    static readonly string[] blockNames = { "MoveUp_Func", "MoveDown_Func", "MoveLeft_Func", "MoveRight_Func", "AttackUp_Func", "AttackDown_Func", "AttackLeft_Func", "AttackRight_Func", "Repeat_1", "Repeat_2", "Repeat_3", "Repeat_4", "Func_1", "Func_2" };
     //Where each level's win button leads, by level (0 is the tutorial)
     static readonly string[] nextScene = { "Level1", "Level2", "Level3", "FinalWinScene" };
 

@@ -128,7 +128,9 @@ namespace UnityEngine
         // The front (lowest z, then newest) collider box under the mouse.
         static GameObject Hit()
         {
-            Vector3 point = Camera.main.ScreenToWorldPoint(mouse);
+            Camera camera = Camera.main;
+            if (camera == null) return null;
+            Vector3 point = camera.ScreenToWorldPoint(mouse);
             GameObject front = null;
             foreach (var go in Bodies())
                 if (Overlap(go.transform.position, point, 0.5f) && (front == null || go.transform.position.z <= front.transform.position.z))
