@@ -36,7 +36,7 @@ namespace UnityEngine
                 throw new ArgumentException($"Scene '{sceneName}' couldn't be loaded because it is not in the build");
             foreach (var go in objects.ToArray()) Object.Destroy(go);
             coroutines.Clear();
-            touching.Clear();
+            touching = new HashSet<(GameObject, GameObject)>();
             held = null;
             scene = sceneName;
             build();
@@ -148,7 +148,7 @@ namespace UnityEngine
                     if (Overlap(bodies[i].transform.position, bodies[j].transform.position, 1)) now.Add((bodies[i], bodies[j]));
             var before = touching;
             touching = now;
-            foreach (var (a, b) in now.ToArray())
+            foreach (var (a, b) in now)
                 if (!before.Contains((a, b)))
                 {
                     Send(a, "OnCollisionEnter2D", new Collision2D { gameObject = b });
