@@ -39,7 +39,7 @@ public class GlobalVolume : MonoBehaviour
 
         // Leaves the slider at its own default on first entry; afterwards it restores the saved
         // volume.
-        if(volume != 50)
+        if(volume != 50 && volumeSlider != null)
         {
             volumeSlider.value = volume;
         }

@@ -201,6 +201,11 @@ public class dropdown_funct : MonoBehaviour
             }
         }
 
+        // A second start, or a start after a reset mid-run, stops the older run and its steps
+        // first, and puts back the normal sprite of an attack it cut short.
+        StopAllCoroutines();
+        if(!DieWin.stop)
+            playerRend.sprite = norm;
         StartCoroutine(runCode());
         
     }

@@ -140,17 +140,14 @@ public class grid_func : MonoBehaviour
                     {
                         closeSnap = null;
                     }
-                    else{
-                        closeSnap.GetComponent<Renderer>().material = highMat;
-
-                        if(closeSnap != null)
-                        {
-                            prevSnap = closeSnap;
-                        }
-                        
-                    }
                 }
             }    
+            //Highlights the slot only once every placed block has been checked against it
+            if(closeSnap != null)
+            {
+                closeSnap.GetComponent<Renderer>().material = highMat;
+                prevSnap = closeSnap;
+            }
 
         }
     }

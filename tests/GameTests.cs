@@ -65,6 +65,7 @@ public class GameTests
     public void Job2_DraggedBlockHighlightsTheNearestFreeSlotAndSnapsIntoIt()
     {
         Load("Level1");
+        Place(-20, -13, up);
         Place(-19, -13, right);
         Do("pick dropdown 1", "pick move 1");
         Host.MouseDown(new Vector3(12, -10, 0));
@@ -73,13 +74,14 @@ public class GameTests
         Host.Frame(Program.frameTime);
         //The nearest slot (-19, -13) is taken, so nothing is highlighted there
         Assert.Null(grid_func.closeSnap);
+        Assert.Equal("default", grid_func.grid[0, 2].GetComponent<Renderer>().material.name);
         Host.MouseMove(new Vector3(-17.8f, -13.3f, 0));
         Host.Frame(Program.frameTime);
         Assert.Equal(new Vector3(-18, -13, 10), grid_func.closeSnap.transform.position);
         Assert.Equal("highlight", grid_func.closeSnap.GetComponent<Renderer>().material.name);
         Host.MouseUp();
         Host.Frame(Program.frameTime);
-        Assert.Equal(new Vector3(-18, -13, 0), Blocks[1].transform.position);
+        Assert.Equal(new Vector3(-18, -13, 0), Blocks[2].transform.position);
         Assert.Null(Drag_func.dragObject);
     }
 
@@ -114,6 +116,9 @@ public class GameTests
         Do("wait 0.5");
         Assert.Equal(new Vector3(-9, 1, 0), PlayerPos);
         Assert.Equal(new Vector3(-9, 1, -10), GameObject.Find("player camera").transform.position);
+        //A start after a reset mid-run, and a second start, each stop the older run
+        Do("click reset", "click start", "wait 0.2", "click reset", "click start", "wait 0.2", "click start", "wait 2");
+        Assert.Equal(new Vector3(-9, 1, 0), PlayerPos);
     }
 
     [Fact]

@@ -103,6 +103,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
+        internal int stops;
 
         // Runs the routine at once up to its first yield.
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -111,6 +112,9 @@ namespace UnityEngine
             coroutine.Resume();
             return coroutine;
         }
+
+        // Every routine this behaviour started ends where it waits.
+        public void StopAllCoroutines() { stops++; }
     }
 
     public sealed class Coroutine
@@ -121,20 +125,23 @@ namespace UnityEngine
         float until;
         int frame;
         bool done;
+        readonly int stops;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
             this.routine = routine;
+            stops = owner.stops;
         }
 
-        // Owned by an object that is gone or hidden, it stops, as in Unity.
-        internal bool Stopped => owner == null || !owner.gameObject.activeSelf;
+        // Owned by an object that is gone or hidden, or stopped by its owner, it stops, as in Unity.
+        internal bool Stopped => owner == null || !owner.gameObject.activeSelf || owner.stops != stops;
         internal bool Ready => Host.frame > frame && Host.time >= until - 0.0001f;
 
         internal void Resume()
         {
             Host.coroutines.Remove(this);
+            if (Stopped) return;
             if (!routine.MoveNext())
             {
                 // A routine waiting on this one goes on at once.
