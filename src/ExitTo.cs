@@ -15,10 +15,10 @@ public class ExitTo : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Button.onClick.AddListener(loadTutorial);
+        Button.onClick.AddListener(loadScene);
     }
 
-    void loadTutorial()
+    void loadScene()
     {
         // sceneName has to match a scene included in the build.
         SceneManager.LoadScene(sceneName);
