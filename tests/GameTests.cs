@@ -48,7 +48,7 @@ public class GameTests
     static bool Shows(string name) => GameObject.Find(name) != null;
 
     [Fact]
-    public void Job1_DropdownsSpawnBlocksAtTheSpawnPoint()
+    public void DropdownsSpawnBlocksAtTheSpawnPoint()
     {
         Load("Level1");
         Do("pick dropdown 1");
@@ -62,7 +62,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job2_DraggedBlockHighlightsTheNearestFreeSlotAndSnapsIntoIt()
+    public void DraggedBlockHighlightsTheNearestFreeSlotAndSnapsIntoIt()
     {
         Load("Level1");
         Place(-20, -13, up);
@@ -90,7 +90,7 @@ public class GameTests
     [InlineData("Level1", 48, -6)]
     [InlineData("Level2", 16, -6)]
     [InlineData("Level3", 2, -20)]
-    public void Job3_EachLevelLaysOutItsCodeLine(string scene, int mainSlots, float lastX)
+    public void EachLevelLaysOutItsCodeLine(string scene, int mainSlots, float lastX)
     {
         Load(scene);
         GameObject[] slots = grid_func.grid.Cast<GameObject>().Where(s => s != null).ToArray();
@@ -103,7 +103,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job4_StartRunsOneStepEveryHalfSecondAndTheCameraFollows()
+    public void StartRunsOneStepEveryHalfSecondAndTheCameraFollows()
     {
         Load("Level1");
         Place(-20, -13, up);
@@ -122,7 +122,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job5_RepeatRunsTheBlockBeforeItNMoreTimes()
+    public void RepeatRunsTheBlockBeforeItNMoreTimes()
     {
         Load("Level1");
         Place(-20, -13, up);
@@ -133,7 +133,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job6_AttackShowsItsSpriteAndDestroysTheGuardOnTheNextCell()
+    public void AttackShowsItsSpriteAndDestroysTheGuardOnTheNextCell()
     {
         Load("Level2");
         Place(-20, -13, right);
@@ -146,7 +146,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job7_GuardKillsThePlayerAndTheGoalWinsTheLevel()
+    public void GuardKillsThePlayerAndTheGoalWinsTheLevel()
     {
         Load("Level2");
         Place(-20, -13, right);
@@ -172,7 +172,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job8_ResetPutsTheLevelBackAfterADeathAndAfterAWin()
+    public void ResetPutsTheLevelBackAfterADeathAndAfterAWin()
     {
         Load("Level2");
         Place(-20, -13, right);
@@ -196,7 +196,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job9_KeysDeleteBlocksBeforeARunAndNotAfter()
+    public void KeysDeleteBlocksBeforeARunAndNotAfter()
     {
         Load("Level1");
         Place(-20, -13, up);
@@ -213,7 +213,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job10_TheOtherGuardIsCalledToThePlayer()
+    public void TheOtherGuardIsCalledToThePlayer()
     {
         Load("Level2");
         Place(-20, -13, right);
@@ -242,7 +242,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_DestroyedTotemsShowTheBarrelAndResetBringsThemBack()
+    public void DestroyedTotemsShowTheBarrelAndResetBringsThemBack()
     {
         GlobalVolume.level3Unlock = true;
         PlaceTotemAttacks();
@@ -255,7 +255,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_TheBarrelLoadsTheFinalWinScene()
+    public void TheBarrelLoadsTheFinalWinScene()
     {
         PlaceTotemAttacks();
         Place(1, -13, right);
@@ -265,7 +265,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_FinalWinScreenGoesBackToStartOrQuits()
+    public void FinalWinScreenGoesBackToStartOrQuits()
     {
         Load("FinalWinScene");
         Do("click tostart");
@@ -277,7 +277,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job14_SceneButtonsLoadTheSceneTheyName()
+    public void SceneButtonsLoadTheSceneTheyName()
     {
         Load("StartScreen");
         Do("click tutorial");
@@ -289,7 +289,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_SettingsKeepTheVolumeSwitchMusicAndSetTheIntroFlag()
+    public void SettingsKeepTheVolumeSwitchMusicAndSetTheIntroFlag()
     {
         Load("StartScreen");
         GlobalVolume.IntroDone = true;
